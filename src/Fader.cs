@@ -21,8 +21,9 @@ public class Fader : MonoBehaviour {
 
 	void Fade (float alpha, float seconds) {
 		target = alpha;
-		speed = seconds > 0 ? 1 / seconds : 0;
-		if (seconds <= 0)
+		if (seconds > 0)
+			speed = 1 / seconds;
+		else
 			GetComponent<CanvasGroup> ().alpha = alpha;
 	}
 

@@ -351,9 +351,11 @@ public static class Engine
         foreach (var m in Scripts().Where(m => !m.awoken))
         {
             m.awoken = true;
-            Call(m, m.GetType().GetMethod("Awake", Any), new object[0]);
+            Message(m, "Awake");
         }
     }
+
+    static void Message(MonoBehaviour m, string name) => Call(m, m.GetType().GetMethod(name, Any), new object[0]);
 
     // A script's fault is printed and the frame goes on, as in Unity.
     internal static object Call(MonoBehaviour target, MethodInfo method, object[] args)
@@ -387,10 +389,10 @@ public static class Engine
         foreach (var m in scripts.Where(m => !m.started && Running(m)))
         {
             m.started = true;
-            Call(m, m.GetType().GetMethod("Start", Any), new object[0]);
+            Message(m, "Start");
         }
         foreach (var m in scripts.Where(m => m.started && Running(m)))
-            Call(m, m.GetType().GetMethod("Update", Any), new object[0]);
+            Message(m, "Update");
         foreach (var i in invokes.ToList())
             while (invokes.Contains(i) && i.next <= time + 1e-6)
             {
