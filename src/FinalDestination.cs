@@ -95,7 +95,7 @@ public class FinalDestination : MonoBehaviour {
                 Fader.Instance.FadeOut(0);
                 GameObject.FindGameObjectWithTag("GameController").GetComponent<LevelManager>().Player.SetActive(false);
                 GameObject.Find("Level-10").transform.GetChild(0).GetComponent<SWS.splineMove>().enabled = true;
-                GameObject.Find("Level-10").transform.GetChild(0).transform.GetChild(9).gameObject.SetActive(true);
+                GameObject.Find("Level-10").transform.GetChild(0).GetChild(9).gameObject.SetActive(true);
                 yield return new WaitForSeconds(10);
                 break;
             default : sendMessage(string.Empty);

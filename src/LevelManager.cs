@@ -151,14 +151,14 @@ public class LevelManager : MonoBehaviour
             Root.SetActive(true);
             SniperMode.SetActive(false);
             PlayerCamera.SetActive(true);
-            Toggle.GetComponent<Image>().sprite = ThirdMode;
+            Toggle.sprite = ThirdMode;
             ContolsImage.GetComponent<Image>().color = new Color(1, 1, 1, 1);
             shootUI.SetActive(false);
 
         }
         else if (SniperMode.activeInHierarchy == false)
         {
-            Toggle.GetComponent<Image>().sprite = Sniper;
+            Toggle.sprite = Sniper;
             Root.SetActive(false);
             // Setting alpha to zero hides the controls image without deactivating it.
             ContolsImage.GetComponent<Image>().color = new Color(1, 1, 1, 0);
@@ -172,7 +172,7 @@ public class LevelManager : MonoBehaviour
     {
         if (Current == 9)
         {
-            Nextlevel.gameObject.SetActive(false);
+            Nextlevel.SetActive(false);
         }
 
         SetStar();
@@ -247,7 +247,7 @@ public class LevelManager : MonoBehaviour
         FinalDestination.transform.rotation = Destination.transform.rotation;
         // The destination marker needs at least one child, and the first child is used as the
         // camera.
-        FinalDestination.GetComponent<FinalDestination>().Camera = Destination.transform.GetChild(0).gameObject; ;
+        FinalDestination.GetComponent<FinalDestination>().Camera = Destination.transform.GetChild(0).gameObject;
 
 
 

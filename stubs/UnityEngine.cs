@@ -75,7 +75,6 @@ public sealed class GameObject : Object
             AddComponent(type);
     }
 
-    public GameObject gameObject => this;
     public bool activeSelf => active;
     public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
