@@ -6,7 +6,7 @@ public float speed;
 	// Use this for initialization
     void Start()
     {
-        // Level 1 types at 0.03 s per character; every other level at 0.08 s.
+        // Scene 1 types at 0.03 s per character; every other scene at 0.08 s.
         if (Application.loadedLevel == 1)
             speed = 0.03f;
         else
@@ -32,7 +32,7 @@ public float speed;
             yield return new WaitForSeconds(speed);
             GetComponent<Text>().text += str[i];
         }
-        // On level 2 the line fades in 0.1 alpha steps every 0.05 s, about 0.45 s from full, then
+        // In scene 2 the line fades out in 0.1 alpha steps every 0.05 s, about 0.45 s from full, then
         // alpha and text reset.
         if(Application.loadedLevel == 2)
         {
