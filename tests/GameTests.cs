@@ -1,4 +1,4 @@
-// The jobs of ../shared/jobs.md, one short test each, then the rules that they rest on. Each test plays a
+// What a player does in a level, one short test each, then the rules that it rests on. Each test plays a
 // level afresh on the scene that example/ builds and reads what a player would see and hear.
 using System;
 using System.IO;
@@ -11,11 +11,11 @@ using static GameplayScene;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests
+public class GameTests
 {
     readonly StringWriter output = new StringWriter();
 
-    public JobTests()
+    public GameTests()
     {
         Console.SetOut(output);
     }
